@@ -17,3 +17,11 @@ public enum gamestate {
     Pause = 1,
     End = 2,
 }
+public enum Map {
+    map0 = 0,
+    map1 = 1,
+}
+public enum SOUNDOFF {
+    SOUND_ON = 0,
+    SOUND_OFF = 1,
+}

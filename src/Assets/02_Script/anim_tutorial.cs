@@ -24,7 +24,7 @@ public class anim_tutorial : MonoBehaviour {
     {
         transform.position = Vector3.MoveTowards(transform.position, car_t.position, this.car.Speed);
 
-        if(this.car.cs == carstate.up)
+        if(this.car.cs == carstate.forward)
         {
             animator.SetInteger("direction", 0);
         }

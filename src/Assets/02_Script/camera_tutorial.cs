@@ -25,7 +25,7 @@ public class camera_tutorial : MonoBehaviour {
     {
 
 
-        if(Car.GetComponent<car>().cs == carstate.up)
+        if(Car.GetComponent<car>().cs == carstate.forward)
         {
             v.x = Car_T.position.x + 3;
             v.y = Car_T.position.y + 3;
