@@ -21,6 +21,11 @@ public static class Host
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Engine.AddScene("01_Intro", Intro.Build);
+        Engine.AddScene("08_MapSelect", MapSelect.Build);
+        Engine.AddScene("05_Playing0", Playing.Build);
+        Engine.AddScene("05_Playing1", Playing.Build);
+        Engine.AddScene("06_Finish", Finish.Build);
+        Engine.AddScene("02_Garage", Garage.Build);
         PlayerPrefs.SetString("nickname", nickname);
         PlayerPrefs.SetInt("guest", guest ? 1 : 0);
         PlayerPrefs.SetInt("car_num", 0);
@@ -30,7 +35,7 @@ public static class Host
         PlayerPrefs.SetInt("paint_box_coin", 50);
         FirebaseAuth.DefaultInstance.CurrentUser = guest ? null : new FirebaseUser();
         db.SetValueAsync(null);
-        Player(nickname, 300, 2, 100000, 100000, -1, -1);
+        Player(nickname, 200, 2, 100000, 100000, -1, -1);
         Player("ACE", 900, 1, 41.25, 52.5, 3, 5);
         Player("NEO", 50, 0, 47.8, 100000, 2, -1);
         Player("RUBY", 120, 3, 60.125, 58.75, 0, 1);
@@ -89,4 +94,10 @@ public static class Host
 
     public static void Press(GameObject button) { Engine.Press(button); }
     public static void Run(float seconds) { Engine.Run(seconds); }
+
+    // frames until the scene is loaded (at most 10 s)
+    public static void Until(string scene)
+    {
+        for (int n = 0; n < 300 && Scene != scene; n++) Engine.Frame(1f / 30);
+    }
 }

@@ -100,7 +100,7 @@ public class gamemanager : MonoBehaviour
     }
     public void death_data_update()
     {
-        WriteNewCOIN(PlayerPrefs.GetString("nickname") + "_DB", Car.GetComponent<car>().coin);
+        WriteNewCOIN(PlayerPrefs.GetString("nickname") + "_DB", PlayerPrefs.GetInt("coin_record"));
     }
     private void WriteNewRecord(string uid, double SCORE, int car_num, int COIN, int map_num)
     {

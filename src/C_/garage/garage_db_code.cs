@@ -254,8 +254,8 @@ public class garage_db_code : MonoBehaviour
             if (cars_open[i] == '1')
             {
                 open_car_num[j] = i;
+                j++;
             }
-            j++;
         }
 
         for (i = 0; i < j; i++)

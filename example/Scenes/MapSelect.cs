@@ -1,0 +1,42 @@
+// 08_MapSelect: the two maps, the start button with its fade and loading text, the tutorial popup,
+// the first-timer's popup and the back key.
+using UnityEngine;
+using UnityEngine.UI;
+using static Host;
+
+public static class MapSelect
+{
+    public static mapselect select;
+    public static GameObject[] map_btn;
+    public static GameObject start_btn, background, guest_object, tutorial_obj, loading_text;
+
+    public static void Build()
+    {
+        GameObject ui = Make("UI");
+        select = ui.AddComponent<mapselect>();
+        select.map_name_korea = Label("map_name_korea", ui);
+        select.map_name_english = Label("map_name_english", ui);
+        select.map_image = Sprites("map_btn", 4);
+        select.map_background_image = Sprites("map_background", 2);
+        map_btn = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            int n = i;
+            map_btn[i] = Button("map" + i, ui, () => select.select_map(n));
+        }
+        select.map_btn = map_btn;
+        background = Add<Image>("map_background", ui).gameObject;
+        select.map_background = background;
+        guest_object = Make("guest_object", ui, false);
+        tutorial_obj = Make("tutorial_obj", ui, false);
+        select.guest_object = guest_object;
+        select.tutorial_obj = tutorial_obj;
+        select.fadeout = Add<Image>("fadeout", ui, false).gameObject;
+        loading_text = Label("loading_text", ui, false).gameObject;
+        select.loading_text = loading_text;
+        start_btn = Button("start_btn", ui, select.scene_move);
+        backbtn back = ui.AddComponent<backbtn>();
+        back.SceneName = "02_Garage";
+        back.fadein = Intro.Fade(ui);
+    }
+}
