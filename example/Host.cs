@@ -26,7 +26,7 @@ public static class Host
         Engine.AddScene("05_Playing1", Playing.Build);
         Engine.AddScene("06_Finish", Finish.Build);
         Engine.AddScene("02_Garage", Garage.Build);
-        PlayerPrefs.SetString("nickname", nickname);
+        if (!guest) PlayerPrefs.SetString("nickname", nickname);
         PlayerPrefs.SetInt("guest", guest ? 1 : 0);
         PlayerPrefs.SetInt("car_num", 0);
         PlayerPrefs.SetString("cars_open", "1" + new string('0', 20));
