@@ -26,6 +26,8 @@ public static class Host
         Engine.AddScene("05_Playing1", Playing.Build);
         Engine.AddScene("06_Finish", Finish.Build);
         Engine.AddScene("02_Garage", Garage.Build);
+        Engine.AddScene("03_Ranking", Ranking.Build);
+        Engine.AddScene("07_Tutorial", Tutorial.Build);
         if (!guest) PlayerPrefs.SetString("nickname", nickname);
         PlayerPrefs.SetInt("guest", guest ? 1 : 0);
         PlayerPrefs.SetInt("car_num", 0);

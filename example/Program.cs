@@ -28,6 +28,96 @@ public static class Program
         Until("08_MapSelect");
         SelectMap(0);
         SecondRace();
+        Music();
+        Rankings();
+        Engine.PressKey(KeyCode.Escape);
+        Run(0.1f);
+        Music();
+        Press(Garage.start_btn);
+        Until("08_MapSelect");
+        Run(0.1f);
+        Press(MapSelect.tutorial_btn);
+        Press(MapSelect.tutorial_go);
+        Run(0.1f);
+        PlayTutorial();
+        Engine.PressKey(KeyCode.Escape);
+        Run(0.1f);
+        Music();
+        Application.quitting += () => Say("the game quits");
+        Engine.PressKey(KeyCode.Escape);
+        Run(0.1f);
+        Say("back key: quit popup " + (Garage.quit_popup.activeSelf ? "shown" : "hidden"));
+        Press(Garage.quit_yes);
+    }
+
+    static void Music()
+    {
+        bgm_script[] music = UnityEngine.Object.FindObjectsOfType<bgm_script>();
+        Say("-- " + Scene + ": " + music.Length + " music object(s)" + string.Concat(music.Select(m => ", volume " + m.GetComponent<AudioSource>().volume)));
+    }
+
+    static void Rankings()
+    {
+        Press(Garage.rank_btn);
+        Run(0.1f);
+        Music();
+        Say("== " + Scene + ": background " + Ranking.background.GetComponent<Image>().sprite);
+        Run(2);
+        for (int map = 0; map < 2; map++)
+        {
+            Press(Ranking.tabs[map]);
+            Run(0.6f);
+            Say("map " + map + " tab (background " + Ranking.background.GetComponent<Image>().sprite + "):");
+            foreach (string row in Ranking.Rows(map)) Say("  " + row);
+        }
+        Player("NEO", 50, 0, 47.8, 4.25, 2, 4);
+        Run(0.6f);
+        Say("NEO's new best time 4.25 on map 1 written to the database:");
+        foreach (string row in Ranking.Rows(1)) Say("  " + row);
+    }
+
+    static string Shown(GameObject[] objects) { return string.Join(",", objects.Where(o => o.activeSelf).Select(o => o.name)); }
+
+    static void TutorialStart()
+    {
+        Run(0.1f);
+        Say("== " + Scene + ": page " + Shown(Tutorial.pages) + ", tutorial_first " + PlayerPrefs.GetInt("tutorial_first"));
+        Press(Tutorial.next0);
+        Press(Tutorial.next1);
+        Say("next, next: page " + Shown(Tutorial.pages));
+        Press(Tutorial.start_btn);
+        Engine.TouchDown(new Vector3(500, 900, 0));
+        Run(1);
+        Say("start: step " + Shown(Tutorial.steps) + ", car " + (Tutorial.car.enabled ? "on" : "off") + ", speed " + Tutorial.car.Speed.ToString("F3"));
+    }
+
+    static void PlayTutorial()
+    {
+        Music();
+        TutorialStart();
+        foreach (GameObject trigger in Tutorial.step_triggers)
+        {
+            Engine.Contact(Tutorial.car.gameObject, trigger);
+            Run(0.5f);
+            Say(trigger.name + ": step " + Shown(Tutorial.steps) + " (step " + Tutorial.guide.step + ")");
+        }
+        Engine.Contact(Tutorial.car.gameObject, Tutorial.right);
+        Engine.TouchUp();
+        Run(0.5f);
+        Say("curve: car " + Tutorial.car.cs + ", animator direction " + Tutorial.anim.GetInteger("direction") + ", camera at " + GameObject.Find("Main Camera").transform.position + ", car at " + Tutorial.car.transform.position);
+        Engine.Contact(Tutorial.car.gameObject, Tutorial.death);
+        Run(0.5f);
+        Say("death: steps " + (Shown(Tutorial.steps) == "" ? "off" : "on") + ", regame " + (Tutorial.guide.regame.activeSelf ? "shown" : "hidden") + ", car " + Tutorial.car.cs);
+        Press(Tutorial.regame_btn);
+        Run(0.1f);
+        TutorialStart();
+        Engine.Contact(Tutorial.car.gameObject, Tutorial.finish);
+        Run(0.5f);
+        Say("finish: finish object " + (Tutorial.guide.tutorial_finish_obj.activeSelf ? "shown" : "hidden") + ", car " + (Tutorial.car.enabled ? "on" : "off"));
+        Press(Tutorial.finish_btn);
+        Run(0.2f);
+        Say("finish button: scene " + Scene + ", first-timer popup " + (MapSelect.guest_object.activeSelf ? "shown" : "hidden"));
+        Music();
     }
 
     static void Say(string line) { Console.WriteLine(line); }

@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
@@ -18,6 +19,11 @@ namespace UnityEngine
         internal bool destroyed;
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
+
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
+        }
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -11,11 +11,15 @@ public static class Garage
     public static showcar show;
     public static GameObject content, icon, store_btn, car_box_btn, paint_box_btn, buy_btn, cancel_btn, car_box, paint_box;
     public static GameObject car_ok, paint_ok, popup_btn, icon_btn, coin_btn, start_btn, rank_btn;
-    public static GameObject[] icon_btns;
+    public static GameObject[] icon_btns, quits;
+    public static GameObject quit_popup, quit_yes, quit_no;
+    public static AudioSource bgm;
     public const int distance = 400;
 
     public static void Build()
     {
+        bgm = Intro.Music();
+        Intro.Sound();
         GameObject ui = Make("garage");
         code = ui.AddComponent<garage_db_code>();
         store = ui.AddComponent<garage_store>();
@@ -68,8 +72,20 @@ public static class Garage
         popup_btn = Button("popup_btn", shop, store.purchase_popup_generate);
         store.icon_select = Make("icon_select", ui, false);
         icon_btns = Enumerable.Range(0, 6).Select(i => Button("icon" + i, store.icon_select, () => { code.icon_change(i); store.icon_select_obj(false); })).ToArray();
-        icon_btn = Button("icon_btn", ui, () => store.icon_select_obj(true));
-        store_btn = Button("store_btn", ui, () => store.store_ctrl(true));
+        // the back key: quits_ctrl keeps one of the quit popup, the store's and the icon choice's close on
+        GameObject back = Make("quits");
+        quits_ctrl ctrl = back.AddComponent<quits_ctrl>();
+        quits = ctrl.quits = new[] { Make("quit_main", back), Make("quit_store", back), Make("quit_icon", back) };
+        quit_on quit = quits[0].AddComponent<quit_on>();
+        quit_popup = quit.UI_quit = Make("quit_popup", ui, false);
+        quit_yes = Button("quit_yes", quit_popup, quit.quit_);
+        quit_no = Button("quit_no", quit_popup, quit.UIquit_off);
+        quit_off close = quits[1].AddComponent<quit_off>();
+        close.UI_off = shop;
+        close = quits[2].AddComponent<quit_off>();
+        close.UI_off = store.icon_select;
+        icon_btn = Button("icon_btn", ui, () => { store.icon_select_obj(true); ctrl.quits_onoff(2); });
+        store_btn = Button("store_btn", ui, () => { store.store_ctrl(true); ctrl.quits_onoff(1); });
         coin_btn = Button("coin_btn", ui, () => code.coin_plus(100));
         scenemove move = ui.AddComponent<scenemove>();
         move.SceneName = "03_Ranking";

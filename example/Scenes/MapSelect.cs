@@ -8,10 +8,12 @@ public static class MapSelect
 {
     public static mapselect select;
     public static GameObject[] map_btn;
-    public static GameObject start_btn, background, guest_object, tutorial_obj, loading_text;
+    public static GameObject start_btn, background, guest_object, tutorial_obj, loading_text, tutorial_btn, tutorial_go, tutorial_close, back_btn;
+    public static AudioSource bgm;
 
     public static void Build()
     {
+        bgm = Intro.Music();
         GameObject ui = Make("UI");
         select = ui.AddComponent<mapselect>();
         select.map_name_korea = Label("map_name_korea", ui);
@@ -31,6 +33,14 @@ public static class MapSelect
         tutorial_obj = Make("tutorial_obj", ui, false);
         select.guest_object = guest_object;
         select.tutorial_obj = tutorial_obj;
+        tutorial_btn = Button("tutorial_btn", ui, () => select.tutorial_obj_ctrl(true));
+        tutorial_close = Button("tutorial_close", tutorial_obj, () => select.tutorial_obj_ctrl(false));
+        scenemove tutorial = tutorial_obj.AddComponent<scenemove>();
+        tutorial.SceneName = "07_Tutorial";
+        tutorial_go = Button("tutorial_go", tutorial_obj, tutorial.OnMouseDown);
+        scenemove move = ui.AddComponent<scenemove>();
+        move.SceneName = "02_Garage";
+        back_btn = Button("back_btn", ui, move.mapselect_secnemove);
         select.fadeout = Add<Image>("fadeout", ui, false).gameObject;
         loading_text = Label("loading_text", ui, false).gameObject;
         select.loading_text = loading_text;
