@@ -182,8 +182,15 @@ public static class Program
         Hit(Playing.speedup);
         Run(0.1f);
         Hit(Playing.speedup);
+        Say("speedup arrow: sprite " + Playing.speedup.GetComponent<trigger_sound>().sprite_this.sprite + ", dimmed " + (Playing.speedup.GetComponent<arrow_ctrl>().arrow.GetComponent<SpriteRenderer>().color.r < 1)
+            + ", hyper boost " + Playing.Car.hyper_boost[0].activeSelf);
         Drive(0.7f);
-        Say("boosts over: speed " + Playing.Car.Speed.ToString("F3"));
+        Say("boosts over: speed " + Playing.Car.Speed.ToString("F3") + ", arrow sprite " + Playing.speedup.GetComponent<trigger_sound>().sprite_this.sprite);
+        Hit(Playing.hyper_speedup);
+        Run(0.2f);
+        Say("hyper speedup: effect " + (Playing.Car.hyper_booster.GetComponent<Image>().enabled ? "on" : "off") + " (" + Playing.Car.hyper_booster.GetComponent<Image>().sprite
+            + "), arrow " + Playing.hyper_speedup.GetComponent<trigger_sound>().sprite_this.sprite);
+        Drive(1);
         Turn(Playing.back);
         Drive(0.5f);
         Hit(Playing.speeddown);
@@ -285,6 +292,11 @@ public static class Program
         Run(0.5f);
         Say("paint " + paint + " of car " + car + " chosen: car_num " + PlayerPrefs.GetInt("car_num") + ", " + car + "_paint_num " + PlayerPrefs.GetInt(car + "_paint_num")
             + ", image " + Garage.Shown(GameObject.Find("car" + car + "_" + paint)));
+        Press(Garage.popup_btn);
+        Run(1);
+        Say("purchase popup: shown " + Garage.store.purchase_popup.activeSelf + ", alpha at 1 s " + Garage.store.purchase_popup.GetComponent<Image>().color.a.ToString("F2"));
+        Run(2);
+        Say("purchase popup at 3 s: shown " + Garage.store.purchase_popup.activeSelf);
         Press(Garage.icon_btn);
         Press(Garage.icon_btns[4]);
         Run(0.1f);

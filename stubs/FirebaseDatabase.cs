@@ -154,12 +154,12 @@ namespace Firebase.Database
     public sealed class DataSnapshot
     {
         readonly string order_by;
-        public string Key { get; }
+        readonly string key;
         public object Value { get; }
 
         internal DataSnapshot(string key, object value, string order_by)
         {
-            Key = key;
+            this.key = key;
             Value = value;
             this.order_by = order_by;
         }
@@ -180,7 +180,7 @@ namespace Firebase.Database
                         .OrderBy(c => Rank(By(c)))
                         .ThenBy(c => Number(By(c)))
                         .ThenBy(c => By(c) as string, StringComparer.Ordinal)
-                        .ThenBy(c => c.Key, StringComparer.Ordinal)
+                        .ThenBy(c => c.key, StringComparer.Ordinal)
                         .ToList();
             }
         }

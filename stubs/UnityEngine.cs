@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
     }
@@ -246,7 +245,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public override string ToString() { return string.Format("RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a); }
     }
 
     // art and sound: placeholders that carry a name

@@ -144,6 +144,9 @@ public class MenuTests
     public void Scene_moves_depend_on_the_guest_flag()
     {
         Play.ToMapSelect();
+        Assert.True(GameObject.Find("fadein") != null);
+        Run(1.2f);
+        Assert.True(GameObject.Find("fadein") == null);
         Press(MapSelect.back_btn);
         Run(0.1f);
         Assert.Equal("02_Garage", Scene);

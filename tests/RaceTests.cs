@@ -102,6 +102,38 @@ public class RaceTests
         Play.Touch(Playing.speedup);
         Assert.Equal(speed + 0.2f, car.Speed, 3);
         Assert.False(car.hyper_boost[0].activeSelf);
+        Assert.Equal("speedup_arrow_1", Playing.speedup.GetComponent<trigger_sound>().sprite_this.sprite.name);
+        Run(1.1f);
+        Assert.Equal("speedup_arrow_0", Playing.speedup.GetComponent<trigger_sound>().sprite_this.sprite.name);
+
+        Play.Touch(Playing.hyper_speedup);
+        Assert.True(car.hyper_booster.GetComponent<UnityEngine.UI.Image>().enabled);
+        Run(0.2f);
+        Assert.Equal("hyper_speedup_arrow_2", Playing.hyper_speedup.GetComponent<trigger_sound>().sprite_this.sprite.name);
+        Assert.Equal(0.58f, Playing.hyper_speedup.GetComponent<arrow_ctrl>().arrow.GetComponent<SpriteRenderer>().color.r);
+        Run(1);
+        Assert.False(car.hyper_booster.GetComponent<UnityEngine.UI.Image>().enabled);
+
+        speed = car.Speed;
+        Play.Touch(Playing.speeddown);
+        Assert.Equal(speed * 0.6f, car.Speed, 4);
+        Run(0.1f);
+        Assert.Equal(130f / 255f, GameObject.Find("car_0_animation").GetComponent<SpriteRenderer>().color.r, 4);
+        Run(0.6f);
+        Assert.Equal(1f, GameObject.Find("car_0_animation").GetComponent<SpriteRenderer>().color.r);
+    }
+
+    [Fact]
+    public void With_the_sound_off_the_race_is_silent()
+    {
+        Play.ToMapSelect();
+        PlayerPrefs.SetInt("sound", 1);
+        Play.Go(0, countdown: false);
+        Run(0.1f);
+        Assert.Equal(0, GameObject.Find("car").GetComponent<AudioSource>().volume);
+        Assert.Equal(0, Playing.coinmanager.GetComponent<AudioSource>().volume);
+        Assert.Equal(0, Playing.speedup.GetComponent<AudioSource>().volume);
+        Assert.Equal(0, GameObject.Find("start_engine_sound").GetComponent<AudioSource>().volume);
     }
 
     [Fact]
@@ -183,7 +215,8 @@ public class RaceTests
         Play.Race(0);
         Engine.TouchDown(new Vector3(500, 900, 0));
         Run(0.5f);
-        Press(Playing.bt_pause);
+        Engine.PressKey(KeyCode.Escape);
+        Run(0.1f);
         car car = Playing.Car;
         float speed = car.Speed;
         Vector3 at = car.transform.position;

@@ -22,6 +22,5 @@ public enum Map {
     map1 = 1,
 }
 public enum SOUNDOFF {
-    SOUND_ON = 0,
     SOUND_OFF = 1,
 }
