@@ -12,6 +12,7 @@ public static class Program
         Start();
         Run(1);
         Say("== " + Scene + ": the sound setting");
+        Music();
         for (int i = 0; i < 2; i++)
         {
             Press(Intro.sound_btn);
@@ -125,6 +126,7 @@ public static class Program
     static void SelectMap(int map)
     {
         Run(0.1f);
+        Music();
         Say("== " + Scene + ": " + MapSelect.select.map_name_english.text + ", map_num " + PlayerPrefs.GetInt("map_num") + (MapSelect.guest_object.activeSelf ? ", first-timer popup shown" : ""));
         Press(MapSelect.map_btn[map]);
         Say("map " + map + " selected: " + MapSelect.select.map_name_korea.text + " / " + MapSelect.select.map_name_english.text + ", map_num " + PlayerPrefs.GetInt("map_num")
@@ -307,6 +309,7 @@ public static class Program
     {
         Say("== " + Scene + ": a race on map 0 with car " + PlayerPrefs.GetInt("car_num"));
         Countdown();
+        Music();
         Drive(1);
         Hud();
         Press(Playing.bt_pause);

@@ -209,7 +209,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        readonly float x, y, z, w;
         Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
         static Quaternion Axis(float degrees, float ax, float ay, float az)
@@ -323,7 +323,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { Android }
     public enum KeyCode { Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Stationary, Ended }
 
     public static class Application
     {
