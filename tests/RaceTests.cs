@@ -199,15 +199,13 @@ public class RaceTests
         Run(0.1f);
         Assert.Equal(6, PlayerPrefs.GetInt("coin_record"));
         Assert.Equal("6", Playing.death_coin.text);
-        Assert.False(Press2(Playing.ad_btn));
+        Assert.False(Engine.Press(Playing.ad_btn));
 
         Press(Playing.death_ok);
         Run(0.1f);
         Assert.Equal(206, Play.Coin);
         Assert.Equal("02_Garage", Scene);
     }
-
-    static bool Press2(GameObject button) { return Engine.Press(button); }
 
     [Fact]
     public void Pause_stops_the_race_and_continue_resumes_it()
