@@ -45,9 +45,13 @@ public static class Program
         Run(0.1f);
         Music();
         Application.quitting += () => Say("the game quits");
-        Engine.PressKey(KeyCode.Escape);
-        Run(0.1f);
-        Say("back key: quit popup " + (Garage.quit_popup.activeSelf ? "shown" : "hidden"));
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Say("back key: quit popup " + (Garage.quit_popup.activeSelf ? "shown" : "hidden"));
+            if (i == 0) Press(Garage.quit_no);
+        }
         Press(Garage.quit_yes);
     }
 
@@ -62,8 +66,8 @@ public static class Program
         Press(Garage.rank_btn);
         Run(0.1f);
         Music();
-        Say("== " + Scene + ": background " + Ranking.background.GetComponent<Image>().sprite);
         Run(2);
+        Say("== " + Scene + ": background " + Ranking.background.GetComponent<Image>().sprite + " 2 s after opening");
         for (int map = 0; map < 2; map++)
         {
             Press(Ranking.tabs[map]);

@@ -20,6 +20,9 @@ public class MenuTests
         Assert.Equal(new[] {
             "ACE 41.25 W-80 icon_1", "NEO 47.8 ZEET icon_0", "RUBY 60.125 BONI icon_3", "DRIFTER EMPTY - icon_2",
             "me: DRIFTER icon_2 NO RECORD - rank 4 [상위 100%]" }, Ranking.Rows(0));
+        Run(2);
+        Assert.True(Ranking.boards[0].gameObject.activeSelf && !Ranking.boards[1].gameObject.activeSelf);
+        Assert.Equal("rank_background_0", Ranking.background.GetComponent<Image>().sprite.name);
 
         Press(Ranking.tabs[1]);
         Run(0.1f);
@@ -37,11 +40,13 @@ public class MenuTests
     public void The_tutorial_steps_on_triggers_and_ends_on_death_or_finish()
     {
         Play.ToMapSelect();
+        PlayerPrefs.SetInt("sound", 1);
         Press(MapSelect.tutorial_btn);
         Press(MapSelect.tutorial_go);
         Run(0.1f);
         Assert.Equal("07_Tutorial", Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial_first"));
+        Assert.False(Tutorial.guide.GetComponent<AudioSource>().enabled);
         Press(Tutorial.next0);
         Press(Tutorial.next1);
         Assert.True(Tutorial.pages[2].activeSelf && !Tutorial.pages[0].activeSelf);
@@ -125,8 +130,6 @@ public class MenuTests
         Press(Garage.quit_no);
         Assert.False(Garage.quit_popup.activeSelf);
         Assert.False(quit);
-        Engine.PressKey(KeyCode.Escape);
-        Run(0.1f);
         Engine.PressKey(KeyCode.Escape);
         Run(0.1f);
         Assert.True(Garage.quit_popup.activeSelf);

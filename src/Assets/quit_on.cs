@@ -41,6 +41,7 @@ public class quit_on : MonoBehaviour
     public void UIquit_off()
     {
         UI_quit.gameObject.SetActive(false);
+        ui_on = false;
     }
 
 

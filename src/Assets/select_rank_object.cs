@@ -13,7 +13,7 @@ public class select_rank_object : MonoBehaviour
     {
         map_background_render = map_background.gameObject.GetComponent<Image>();
 
-        Invoke("select_map", 2);
+        Invoke("select_first_map", 2);
     }
 
     private void Update()
@@ -36,5 +36,10 @@ public class select_rank_object : MonoBehaviour
         }
 
         map_background_render.sprite = map_background_image[num];
+    }
+
+    void select_first_map()       //처음 열 때 0번 맵 활성화
+    {
+        select_map(0);
     }
 }

@@ -22,7 +22,7 @@ public class car_tutorial : MonoBehaviour {
     private void Start()
     {
 
-        if(PlayerPrefs.GetInt("music") == 1)
+        if(PlayerPrefs.GetInt("sound") == 1)
         {
             GetComponent<AudioSource>().enabled = false;
         }
