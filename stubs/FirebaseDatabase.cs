@@ -1,7 +1,7 @@
-// Replacement for the Firebase Realtime Database (Firebase, Firebase.Database, Firebase.Unity.Editor):
-// not Firebase, a small working in-memory tree with only the members the game's scripts and the
-// example call. Every URL names the same one tree. Queries order children as Firebase does, reads
-// return snapshots, writes raise ValueChanged on the listeners above and below them.
+// Replacement for the Firebase Realtime Database (Firebase, Firebase.Database, Firebase.Unity.Editor,
+// Firebase.Extensions): not Firebase, a small working in-memory tree with only the members the game's
+// scripts and the example call. Every URL names the same one tree. Queries order children as Firebase
+// does, reads return snapshots, writes raise ValueChanged on the listeners above and below them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,18 @@ namespace Firebase
     public sealed class FirebaseApp
     {
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        // the continuation runs on the engine's main loop, where the scripts may call the engine
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+        {
+            return task.ContinueWith(continuation, UnityEngine.Engine.main_thread);
+        }
     }
 }
 

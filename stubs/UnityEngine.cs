@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): not Unity, a plain replacement with only the members that
 // the game's scripts and the example call. Objects, components, the lifecycle messages (Awake, Start,
-// Update, OnTriggerEnter), coroutines and Invoke run as the scripts expect; sounds, vibration and
+// Update, OnTriggerEnter, OnDestroy), coroutines and Invoke run as the scripts expect; sounds, vibration and
 // rendering are the device's and do nothing here. The host's side (frames, scenes, touches, buttons)
 // is the class Engine at the end of this file.
 using System;
@@ -131,7 +131,8 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
         }
 
-        public void StopCoroutine(IEnumerator routine) { Engine.routines.RemoveAll(r => r.routine == routine); }
+        // stops that routine only where this behaviour runs it
+        public void StopCoroutine(IEnumerator routine) { Engine.routines.RemoveAll(r => ReferenceEquals(r.owner, this) && r.routine == routine); }
 
         public void Invoke(string methodName, float time)
         {
@@ -354,7 +355,8 @@ namespace UnityEngine
 
     // The host's side: what Unity's player does with the scenes and what a person does on the phone.
     // One thread: every script call runs inside a task on MainLoop, so that a continuation a script
-    // starts (GetValueAsync().ContinueWith) is queued here and runs right after the frame.
+    // starts (GetValueAsync().ContinueWithOnMainThread, or ContinueWith) is queued here and runs right
+    // after the frame.
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -362,6 +364,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, MethodInfo method, double at)> invokes = new List<(MonoBehaviour, MethodInfo, double)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly MainLoop loop = new MainLoop();
+        internal static TaskScheduler main_thread => loop;
         static string pending_scene;
         internal static bool building;
         internal static double time;
@@ -429,6 +432,7 @@ namespace UnityEngine
             return false;
         }
 
+        // OnDestroy goes to each script that was awoken
         internal static void Destroy(Object obj)
         {
             if (obj is null || obj.destroyed) return;
@@ -437,11 +441,14 @@ namespace UnityEngine
             {
                 objects.Remove(go);
                 foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components)
+                    if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
                 foreach (GameObject child in go.children.ToArray()) Destroy(child);
             }
             else if (obj is Component comp)
             {
                 comp.gameObject.components.Remove(comp);
+                if (comp is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
             }
             StopRoutines();
         }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Host;
 
@@ -34,6 +35,17 @@ public class FinishTests
         Assert.StartsWith(Six(time).Substring(0, 2), Finish.Digits(f.newrecord_finish_time));
         Run(1.6f);
         Assert.Equal(Six(time), Finish.Digits(f.newrecord_finish_time));
+        Assert.Equal("0000002", Left_behind(f.newrecord_my_rank));
+    }
+
+    // the rank digits of a finish screen that was left, after a faster player is written
+    static string Left_behind(Text[] rank)
+    {
+        Press(Finish.home_btn);
+        Run(0.1f);
+        Player("NEO", 50, 0, 47.8, 1.5, 2, 4);
+        Run(0.1f);
+        return Finish.Digits(rank);
     }
 
     [Fact]
@@ -47,6 +59,7 @@ public class FinishTests
         Assert.Equal(Six(time), Finish.Digits(f.finish_time));
         Assert.Equal("003500", Finish.Digits(f.best_time));
         Assert.Equal("0000002", Finish.Digits(f.my_rank));
+        Assert.Equal("0000002", Left_behind(f.my_rank));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,6 +63,23 @@ public class GarageTests
         Assert.Equal(3, PlayerPrefs.GetInt("2_paint_num"));
         Assert.True(GameObject.Find("car2_3").GetComponent<Image>().enabled);
         Assert.False(GameObject.Find("car2_0").GetComponent<Image>().enabled);
+    }
+
+    [Fact]
+    public void The_chosen_car_moves_through_its_frames_in_turn()
+    {
+        Play.ToGarage();
+        Run(1.2f);
+        GameObject image = GameObject.Find("car0_0");
+        List<int> frames = new List<int>();
+        for (int n = 0; n < 48; n++)
+        {
+            Engine.Frame(1f / 30);
+            int frame = Garage.Shown(image).Last() - '0';
+            if (frames.Count == 0 || frames[frames.Count - 1] != frame) frames.Add(frame);
+        }
+        Assert.InRange(frames.Count, 8, 9);
+        Assert.All(frames.Skip(1).Select((frame, i) => (frame - frames[i] + 4) % 4), step => Assert.Equal(1, step));
     }
 
     [Fact]

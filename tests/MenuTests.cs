@@ -34,6 +34,14 @@ public class MenuTests
         Assert.Equal(new[] {
             "NEO EMPTY QBEE icon_0", "ACE 52.5 RINO icon_1", "DRIFTER 55.123 ZEET icon_2", "RUBY 58.75 GADE icon_3",
             "me: DRIFTER icon_2 55.123 ZEET rank 3 [상위 75%]" }, Ranking.Rows(1));
+
+        // the boards left behind follow the database no more
+        Text my_time = Ranking.boards[1].my_time_text;
+        Engine.PressKey(KeyCode.Escape);
+        Run(0.1f);
+        Player(Host.nickname, 200, 2, 100000, 40.5, -1, 2);
+        Run(0.1f);
+        Assert.Equal("55.123", my_time.text);
     }
 
     [Fact]

@@ -170,6 +170,24 @@ public class RaceTests
     }
 
     [Fact]
+    public void A_three_lap_race_ends_on_the_third_crossing()
+    {
+        Play.Race(0);
+        car car = Playing.Car;
+        car.tot_lap = 3;
+        Play.Touch(Playing.finishtrigger);
+        Play.Touch(Playing.finishtrigger);
+        Play.Touch(Playing.finishobject);
+        Assert.Equal("2    ", Playing.lapcount.text);
+        Assert.False(Playing.lastlap.activeSelf);
+        Play.Touch(Playing.finishobject);
+        Assert.Equal("3    ", Playing.lapcount.text);
+        Assert.True(Playing.lastlap.activeSelf);
+        Play.Touch(Playing.finishobject);
+        Assert.Equal(carstate.finish, car.cs);
+    }
+
+    [Fact]
     public void A_slower_finish_writes_nothing()
     {
         Play.Race(0);

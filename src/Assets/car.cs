@@ -407,6 +407,7 @@ public class car : MonoBehaviour
         {
             if (finish_count == tot_lap - 2)                //tot_lap - 1 의 랩을 지난 경우
             {
+                finish_count++;
                 lapcount.text = Convert.ToString((tot_lap - 1) + "    ");
             }
             else if(finish_count == tot_lap - 1)

@@ -51,6 +51,13 @@ public class create_rank_text : MonoBehaviour
     private int myrank = 1;                     //내 등수
     private int number_of_people;               //유저 수 (snapshot되면 들어감)
 
+    //구독 (씬을 떠날 때 해제)
+    private Query people_query;
+    private Query rank_query;
+    private EventHandler<ValueChangedEventArgs> people_changed;
+    private EventHandler<ValueChangedEventArgs> my_rank_changed;
+    private EventHandler<ValueChangedEventArgs> rank_list_changed;
+
     private void Awake()
     {
         icons_render = new Image[icons.Length];
@@ -75,7 +82,8 @@ public class create_rank_text : MonoBehaviour
             map_best_car = "MAP1_BEST_CAR";
         }
 
-        reference.Child("CURVEMISSION_PEOPLENUM").OrderByChild("NUMBER").ValueChanged += (object sender2, ValueChangedEventArgs e2) =>
+        people_query = reference.Child("CURVEMISSION_PEOPLENUM").OrderByChild("NUMBER");
+        people_query.ValueChanged += people_changed = (object sender2, ValueChangedEventArgs e2) =>
         {
             if (e2.DatabaseError != null)
             {
@@ -89,7 +97,8 @@ public class create_rank_text : MonoBehaviour
             return;
         };
 
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild(map_score).ValueChanged += (object sender2, ValueChangedEventArgs e2) =>  //OrderByChild() 순서 정렬 함수
+        rank_query = reference.Child("CURVEMISSION_DATABASE").OrderByChild(map_score);  //OrderByChild() 순서 정렬 함수
+        rank_query.ValueChanged += my_rank_changed = (object sender2, ValueChangedEventArgs e2) =>
         {
             if (e2.DatabaseError != null)
             {
@@ -164,7 +173,7 @@ public class create_rank_text : MonoBehaviour
         };
 
 
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild(map_score).ValueChanged += (object sender2, ValueChangedEventArgs e2) =>  //OrderByChild() 순서 정렬 함수
+        rank_query.ValueChanged += rank_list_changed = (object sender2, ValueChangedEventArgs e2) =>
         {
             if (e2.DatabaseError != null)
             {
@@ -232,6 +241,13 @@ public class create_rank_text : MonoBehaviour
                 
             return;
         };
+    }
+
+    private void OnDestroy()
+    {
+        people_query.ValueChanged -= people_changed;
+        rank_query.ValueChanged -= my_rank_changed;
+        rank_query.ValueChanged -= rank_list_changed;
     }
 
     // Update is called once per frame

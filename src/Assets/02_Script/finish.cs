@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,6 +70,10 @@ public class finish : MonoBehaviour {
     float time_count;
 
     float cal_score;
+
+    Query rank_query;
+
+    System.EventHandler<ValueChangedEventArgs> rank_changed;
 
 
     public AudioClip beep_sound;
@@ -156,10 +161,10 @@ public class finish : MonoBehaviour {
                       map_score = "MAP1_SCORE";
                   }
 
-                  reference
+                  rank_query = reference
                       .Child("CURVEMISSION_DATABASE")
-                      .OrderByChild(map_score)
-                      .ValueChanged += (sender, args) => {
+                      .OrderByChild(map_score);
+                  rank_query.ValueChanged += rank_changed = (sender, args) => {
                           if (args.DatabaseError != null)
                           {
                               return;
@@ -233,10 +238,10 @@ public class finish : MonoBehaviour {
                       map_score = "MAP1_SCORE";
                   }
 
-                  reference
+                  rank_query = reference
                       .Child("CURVEMISSION_DATABASE")
-                      .OrderByChild(map_score)
-                      .ValueChanged += (sender, args) => {
+                      .OrderByChild(map_score);
+                  rank_query.ValueChanged += rank_changed = (sender, args) => {
                           if (args.DatabaseError != null)
                           {
                               return;
@@ -260,6 +265,14 @@ public class finish : MonoBehaviour {
           default:
               break;
       }
+    }
+
+    void OnDestroy()
+    {
+        if (rank_query != null)
+        {
+            rank_query.ValueChanged -= rank_changed;
+        }
     }
 
     void Update()
@@ -315,7 +328,7 @@ public class finish : MonoBehaviour {
             case 1:
                 newrecord_coin_text.text = System.Convert.ToString(PlayerPrefs.GetInt("coin_record"));
 
-                if(time_count >= 0.2f && newrecord_time_text_bool[0] == false)
+                if(time_count >= 0.2f && time_count - Time.deltaTime < 0.2f && newrecord_time_text_bool[0] == false)
                 {
                     newrecord_obj.GetComponent<AudioSource>().Play();
                 }
@@ -462,7 +475,7 @@ public class finish : MonoBehaviour {
 
         DatabaseReference reF_Coin = FirebaseDatabase.DefaultInstance.RootReference;
 
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {

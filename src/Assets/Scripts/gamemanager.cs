@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 
 public class gamemanager : MonoBehaviour
@@ -111,7 +112,7 @@ public class gamemanager : MonoBehaviour
         DatabaseReference reF_Score = FirebaseDatabase.DefaultInstance.RootReference;
         DatabaseReference reF_Coin = FirebaseDatabase.DefaultInstance.RootReference;
 
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task => {
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task => {
             if (task.IsFaulted)
             {
             }
@@ -161,7 +162,7 @@ public class gamemanager : MonoBehaviour
         int Former_Coin;
         DatabaseReference reF_Coin = FirebaseDatabase.DefaultInstance.RootReference;
 
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task => {
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task => {
             if (task.IsFaulted)
             {
             }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using UnityEngine;
 using UnityEngine.UI;
@@ -80,7 +81,7 @@ public class garage_db_code : MonoBehaviour
         FirebaseEditorExtensions.SetEditorDatabaseUrl(FirebaseApp.DefaultInstance, "https://YOUR_PROJECT_ID.firebaseio.com/");
         auth = Firebase_Auth.auth;
         reference = FirebaseDatabase.DefaultInstance.RootReference;
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -111,7 +112,7 @@ public class garage_db_code : MonoBehaviour
     private IEnumerator coin_text_update(int count)
     {
         yield return new WaitForSeconds(0.5f);
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -138,7 +139,7 @@ public class garage_db_code : MonoBehaviour
     public void icon_change(int num)
     {
         DatabaseReference reF_Icon = FirebaseDatabase.DefaultInstance.RootReference;
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -331,7 +332,7 @@ public class garage_db_code : MonoBehaviour
         string paints_open = PlayerPrefs.GetString("paints_open");
 
         DatabaseReference reF_Coin = FirebaseDatabase.DefaultInstance.RootReference;
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -405,7 +406,7 @@ public class garage_db_code : MonoBehaviour
         string nickname_Compare;
         int now_coin;
         DatabaseReference reF_Coin = FirebaseDatabase.DefaultInstance.RootReference;
-        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWith(task =>
+        reference.Child("CURVEMISSION_DATABASE").OrderByChild("NICKNAME").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {

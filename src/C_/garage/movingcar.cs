@@ -9,7 +9,7 @@ public class movingcar : MonoBehaviour
     public Sprite[] spt;
     public Image spt_render;
 
-    private static IEnumerator coroutine;
+    private IEnumerator coroutine;
     private bool Image_bool;
 
     void Start()
@@ -30,7 +30,7 @@ public class movingcar : MonoBehaviour
         coroutine = null;
         coroutine = spt_change();
         Image_bool = true;
-        StartCoroutine(spt_change());
+        StartCoroutine(coroutine);
     }
     public void Image_stop()
     {
