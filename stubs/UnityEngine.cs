@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): not Unity, a plain replacement with only the members that
 // the game's scripts and the example call. Objects, components, the lifecycle messages (Awake, Start,
-// Update, OnTriggerEnter, OnDestroy), coroutines and Invoke run as the scripts expect; sounds, vibration and
-// rendering are the device's and do nothing here. The host's side (frames, scenes, touches, buttons)
-// is the class Engine at the end of this file.
+// Update, OnTriggerEnter, OnDestroy), coroutines and Invoke run as the scripts expect; sounds,
+// vibration and rendering are the device's and do nothing here. The host's side (frames, scenes,
+// touches, buttons) is the class Engine at the end of this file.
 using System;
 using System.Collections;
 using System.Collections.Generic;
