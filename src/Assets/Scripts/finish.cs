@@ -462,12 +462,12 @@ public class finish : MonoBehaviour {
 
             if (user != null)
             {
-                WriteNewRecord(PlayerPrefs.GetString("nickname") + "_DB", PlayerPrefs.GetInt("coin_record"));
+                WriteNewCOIN(PlayerPrefs.GetString("nickname") + "_DB", PlayerPrefs.GetInt("coin_record"));
             }
         }
     }
 
-    void WriteNewRecord(string uid,
+    void WriteNewCOIN(string uid,
                     int COIN)
     {
         string nickname_Compare;
