@@ -326,7 +326,7 @@ public class garage_db_code : MonoBehaviour
     {
         string nickname_Compare;
         int random_num = 0;
-        int random_num1 = 0;
+        int random_paint_num = 0;
         int now_coin = 0;
         string cars_open = PlayerPrefs.GetString("cars_open");
         string paints_open = PlayerPrefs.GetString("paints_open");
@@ -375,9 +375,9 @@ public class garage_db_code : MonoBehaviour
                             while (!paint_P)
                             {
                                 random_num = UnityEngine.Random.Range(0, 6);
-                                random_num1 = UnityEngine.Random.Range(1, 4);
+                                random_paint_num = UnityEngine.Random.Range(1, 4);
 
-                                if (cars_open[random_num] == '1' && paints_open[random_num * 5 + random_num1] == '0')
+                                if (cars_open[random_num] == '1' && paints_open[random_num * 5 + random_paint_num] == '0')
                                 {
                                     paint_P = true;
                                     break;
@@ -390,10 +390,10 @@ public class garage_db_code : MonoBehaviour
                             reF_Coin.Child("CURVEMISSION_DATABASE").Child(nickname + "_DB").Child("COIN").SetValueAsync(now_coin);
                             PlayerPrefs.SetInt("paint_box_coin", paint_box_coin);
                             paint_box_coin_text.text = Convert.ToString(paint_box_coin);
-                            paint_open(random_num, random_num1);
+                            paint_open(random_num, random_paint_num);
 
                             garage_store.random_num = random_num;
-                            garage_store.random_paint_num = random_num1;
+                            garage_store.random_paint_num = random_paint_num;
                         }
                     }
                 }
