@@ -408,7 +408,7 @@ public class car : MonoBehaviour
             if (finish_count == tot_lap - 2)                //tot_lap - 1 의 랩을 지난 경우
             {
                 finish_count++;
-                lapcount.text = Convert.ToString((tot_lap - 1) + "    ");
+                lapcount.text = (tot_lap - 1) + "    ";
             }
             else if(finish_count == tot_lap - 1)
             {
@@ -416,7 +416,7 @@ public class car : MonoBehaviour
                 finishtrigger.gameObject.SetActive(true);   //마지막 Lap 부스터 오브젝트 활성화
                 finish_count++;                             //한번만 들어가도록 카운트 증가
                 lastlap.gameObject.SetActive(true);         //마지막 Lap이라는 텍스트를 나타나게 함
-                lapcount.text = Convert.ToString(tot_lap + "    ");
+                lapcount.text = tot_lap + "    ";
                 StartCoroutine(create_f(1.5f));             //1.5초 후 마지막 Lap 텍스트를 숨김
             }
             else if(finish_count == tot_lap)                //한 바퀴 다 돌았을 경우

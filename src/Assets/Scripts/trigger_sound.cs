@@ -45,8 +45,7 @@ public class trigger_sound : MonoBehaviour
         if (count >= temp)
         {
             sprite_this.sprite = images[temp];
-            int r = count;
-            StartCoroutine(hyper_arrow_change(r, ++temp));
+            StartCoroutine(hyper_arrow_change(count, ++temp));
         }
     }
 }

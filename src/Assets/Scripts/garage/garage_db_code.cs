@@ -188,8 +188,7 @@ public class garage_db_code : MonoBehaviour
         switch(box_name)
         {
             case "car_box":
-                bool own_car_perfect = this.own_car_perfect();
-                if (own_car_perfect)
+                if (own_car_perfect())
                 {
                     car_all_open_image.gameObject.SetActive(true);
                     Invoke("car_all_open_fail", 1.0f);
@@ -207,8 +206,7 @@ public class garage_db_code : MonoBehaviour
                 }
                 break;
             case "paint_box":
-                bool own_paint_perfect = this.own_paint_perfect();
-                if (own_paint_perfect)
+                if (own_paint_perfect())
                 {
                     paint_all_open_image.gameObject.SetActive(true);
                     Invoke("paint_all_open_fail", 1.0f);
@@ -233,15 +231,11 @@ public class garage_db_code : MonoBehaviour
 
     private bool own_car_perfect()
     {
-        bool return_temp = false;
         string cars_open = PlayerPrefs.GetString("cars_open");
-        if (cars_open[1] == '1' && cars_open[2] == '1' && cars_open[3] == '1' && cars_open[4] == '1' && cars_open[5] == '1')
-            return_temp = true;
-        return return_temp;
+        return cars_open[1] == '1' && cars_open[2] == '1' && cars_open[3] == '1' && cars_open[4] == '1' && cars_open[5] == '1';
     }
     private bool own_paint_perfect()
     {
-        bool return_temp = false;
         int[] open_car_num = new int[20];
         int i;
         int j = 0;
@@ -266,12 +260,11 @@ public class garage_db_code : MonoBehaviour
             {
                 if (paints_open[open_car_num_temp * 5 + k] == '0')
                 {
-                    return return_temp;
+                    return false;
                 }
             }
         }
-        return_temp = true;
-        return return_temp;
+        return true;
     }
 
 
