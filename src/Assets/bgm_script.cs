@@ -30,7 +30,7 @@ public class bgm_script : MonoBehaviour {
             Destroy(transform.gameObject);
         }
 
-        if (PlayerPrefs.GetInt("sound") == 1)
+        if (PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().volume = 0;
         }

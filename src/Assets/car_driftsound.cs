@@ -11,7 +11,7 @@ public class car_driftsound : MonoBehaviour
     {
         audio_ = GetComponent<AudioSource>();
         audio_.playOnAwake = false;
-        if (PlayerPrefs.GetInt("sound") == 1)
+        if (PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().volume = 0.0f;
         }

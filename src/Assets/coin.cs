@@ -21,7 +21,7 @@ public class coin : MonoBehaviour //재화를 담당하는 script
             }
         }
 
-        if (PlayerPrefs.GetInt("sound") == 1)
+        if (PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().volume = 0.0f;
         }

@@ -71,12 +71,12 @@ public class create_rank_text : MonoBehaviour
         auth = Firebase_Auth.auth;                         //인증 오브젝트
         reference = Firebase.Database.FirebaseDatabase.DefaultInstance.RootReference;
 
-        if(map_num == 0)                                        //맵 이름에 따라 텍스트 다르게 사용
+        if(map_num == (int)Map.map0)                          //맵 이름에 따라 텍스트 다르게 사용
         {
             map_score = "MAP0_SCORE";
             map_best_car = "MAP0_BEST_CAR";
         }
-        else if (map_num == 1)
+        else if (map_num == (int)Map.map1)
         {
             map_score = "MAP1_SCORE";
             map_best_car = "MAP1_BEST_CAR";

@@ -26,7 +26,7 @@ public class sound_on_off : MonoBehaviour {
 
     public void sound_btn_ctrl () {
         if (PlayerPrefs.GetInt ("sound") == 0) {
-            PlayerPrefs.SetInt ("sound", 1);
+            PlayerPrefs.SetInt ("sound", (int)SOUNDOFF.SOUND_OFF);
             sound_render.sprite = sound_spt[1];
         } else {
             PlayerPrefs.SetInt ("sound", 0);

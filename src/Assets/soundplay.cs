@@ -4,7 +4,7 @@ public class soundplay : MonoBehaviour {
     public float sound_volume;
     // Update is called once per frame
     void Update () {
-        if (PlayerPrefs.GetInt("sound") == 1)
+        if (PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().volume = 0;
         }

@@ -22,7 +22,7 @@ public class car_tutorial : MonoBehaviour {
     private void Start()
     {
 
-        if(PlayerPrefs.GetInt("sound") == 1)
+        if(PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().enabled = false;
         }

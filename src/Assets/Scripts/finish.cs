@@ -94,7 +94,7 @@ public class finish : MonoBehaviour {
                 break;
         }
         
-        if(PlayerPrefs.GetInt("sound") == 1)
+        if(PlayerPrefs.GetInt("sound") == (int)SOUNDOFF.SOUND_OFF)
         {
             GetComponent<AudioSource>().volume = 0;
             randomcoin_bt.GetComponent<AudioSource>().volume = 0;
@@ -152,11 +152,11 @@ public class finish : MonoBehaviour {
 
 
 
-                  if (PlayerPrefs.GetInt("map_num") == 0)
+                  if (PlayerPrefs.GetInt("map_num") == (int)Map.map0)
                   {
                       map_score = "MAP0_SCORE";
                   }
-                  else if (PlayerPrefs.GetInt("map_num") == 1)
+                  else if (PlayerPrefs.GetInt("map_num") == (int)Map.map1)
                   {
                       map_score = "MAP1_SCORE";
                   }
@@ -229,11 +229,11 @@ public class finish : MonoBehaviour {
 
 
 
-                  if (PlayerPrefs.GetInt("map_num") == 0)
+                  if (PlayerPrefs.GetInt("map_num") == (int)Map.map0)
                   {
                       map_score = "MAP0_SCORE";
                   }
-                  else if (PlayerPrefs.GetInt("map_num") == 1)
+                  else if (PlayerPrefs.GetInt("map_num") == (int)Map.map1)
                   {
                       map_score = "MAP1_SCORE";
                   }

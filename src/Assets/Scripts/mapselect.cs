@@ -86,12 +86,12 @@ public class mapselect : MonoBehaviour
 
         PlayerPrefs.SetInt("map_num", num);
 
-        if (map_num == 0)
+        if (map_num == (int)Map.map0)
         {
             map_name_korea.text = "발산마을";
             map_name_english.text = "BALSAN VILLAGE";
         }
-        else if (map_num == 1)
+        else if (map_num == (int)Map.map1)
         {
             map_name_korea.text = "한국";
             map_name_english.text = "KOREA";
