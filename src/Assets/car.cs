@@ -70,11 +70,11 @@ public class car : MonoBehaviour
 
         if(SceneManager.GetActiveScene().name != "07_Tutorial")                 //튜토리얼 씬에서는 더미 차량 가짜 카로 나오도록 예외처리
         {
-            car_animation_render = GameObject.Find("car_" + PlayerPrefs.GetInt("car_num") + "_animation").GetComponent<SpriteRenderer>();   //1. 차량 이미지 렌더러 초기화
+            car_animation_render = GameObject.Find("car_" + PlayerPrefs.GetInt("car_num") + "_animation").GetComponent<SpriteRenderer>();   //차량 이미지 렌더러 초기화
         }
         
         curve_ui_image = curve_ui.GetComponent<Image>();
-        transform = GetComponent<Transform>();                                  //1. 부모 포지션 초기화
+        transform = GetComponent<Transform>();                                  //부모 포지션 초기화
 
         lapcount.text = "1    ";
     }

@@ -112,7 +112,7 @@ public class create_rank_text : MonoBehaviour
             foreach (var childSnapshot in e2.Snapshot.Children)              //snapshot.Childern 에는 Score Child들이 들어감
             {
                 temp = childSnapshot.Child("NICKNAME").Value.ToString();
-                if (temp == PlayerPrefs.GetString("nickname"))               //2~6.  큰 -> 작은 순서로 리스트 활성화하다가 DB 닉네임 이름과 같을 경우 break!
+                if (temp == PlayerPrefs.GetString("nickname"))               //큰 -> 작은 순서로 리스트 활성화하다가 DB 닉네임 이름과 같을 경우 break!
                 {
                     my_name_text.text = childSnapshot.Child("NICKNAME").Value.ToString();              //닉네임 텍스트 변경
                     my_icon.GetComponent<Image>().sprite = icons_spt[Convert.ToInt32(childSnapshot.Child("ICON").Value.ToString())]; //아이콘 이미지 변경

@@ -73,7 +73,7 @@ public class showcar : MonoBehaviour
         {
             yield return new WaitForSeconds(0.5f);
 
-            carstate_init(PlayerPrefs.GetInt("car_num"), true, false);                  //5. 마지막으로 저장된 차량 상태로 변경해주는 함수 실행
+            carstate_init(PlayerPrefs.GetInt("car_num"), true, false);                  //마지막으로 저장된 차량 상태로 변경해주는 함수 실행
         }
     }
 
